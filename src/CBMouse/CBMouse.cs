@@ -87,6 +87,7 @@ namespace CBMouse
 
                 _mousedown = true;
                 startPoint = view.ScreenToDrawing(e.Location);
+                endPoint = null;
 
             }
         }
