@@ -11,8 +11,8 @@ namespace CBMouse
     public class CBMouse
     {
         /// <summary>
-        /// Static fields are evaluated once, when the type is first used. MouseUp reads the active
-        /// view and its file again before it selects anything.
+        /// Static fields are evaluated once, when the type is first used. MouseDown reads the active
+        /// view again, and MouseUp the view and its file before it selects anything.
         /// </summary>
         public static ICADView view = CamBamUI.MainUI.ActiveView;
         public static CADFile myfile = view.CADFile;
@@ -85,6 +85,7 @@ namespace CBMouse
             if (e.Button == MouseButtons.Left && Modkey)
             {
 
+                view = CamBamUI.MainUI.ActiveView;
                 _mousedown = true;
                 startPoint = view.ScreenToDrawing(e.Location);
                 endPoint = null;
