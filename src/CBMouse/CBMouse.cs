@@ -77,8 +77,8 @@ namespace CBMouse
         PointF extmin, extmax;
 
         /// <summary>
-        /// Process MouseDown messages. A left button press while
-        /// the modifier key is held starts the selection window.
+        /// Process MouseDown messages. A left button press on the drawing view
+        /// while the modifier key is held starts the selection window.
         /// </summary>
         private void controlToHook_MouseDown(object sender, MouseEventArgs e)
         {
@@ -86,7 +86,7 @@ namespace CBMouse
             {
 
                 view = CamBamUI.MainUI.ActiveView;
-                _mousedown = true;
+                _mousedown = sender == view;
                 startPoint = view.ScreenToDrawing(e.Location);
                 endPoint = null;
 
