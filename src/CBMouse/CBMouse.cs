@@ -57,7 +57,7 @@ namespace CBMouse
         private static void controlToHook_KeyDown(object sender, KeyEventArgs e)
         {
             // Only this key value sets the modifier flag.
-            if (e.KeyValue == 88)
+            if (e.KeyCode == Keys.X)
             {
                 Modkey = true;
             }
