@@ -123,7 +123,7 @@ namespace CBMouse
                 float X2 = startPoint.Value.X > endPoint.Value.X ? (float)(startPoint.Value.X) : (float)(endPoint.Value.X);
                 float Y2 = startPoint.Value.Y > endPoint.Value.Y ? (float)(startPoint.Value.Y) : (float)(endPoint.Value.Y);
                 Rect2F window = new Rect2F();
-                Rect2F test = new Rect2F();
+                Rect2F extents = new Rect2F();
 
 
 
@@ -146,12 +146,12 @@ namespace CBMouse
                             // The extents go into shared fields that are overwritten for each
                             // entity.
                             ent.GetExtents(ref extmin, ref extmax);
-                            test.P1.X = extmin.X;
-                            test.P1.Y = extmin.Y;
-                            test.P2.X = extmax.X;
-                            test.P2.Y = extmax.Y;
+                            extents.P1.X = extmin.X;
+                            extents.P1.Y = extmin.Y;
+                            extents.P2.X = extmax.X;
+                            extents.P2.Y = extmax.Y;
                             // A tolerance of zero means the bounds must truly overlap the window.
-                            if (window.Overlaps(test, 0d)) entlist.Add(ent);
+                            if (window.Overlaps(extents, 0d)) entlist.Add(ent);
                         }
                     }
                 }

@@ -15,8 +15,8 @@ namespace ThisPlugin
         private static void TopWindow_Load(object sender, EventArgs e)
 		{
             // A new instance is created each time Load fires.
-            myclass test = new myclass();
-            test.MyPlugin();
+            myclass plugin = new myclass();
+            plugin.MyPlugin();
         }
     }
 }
